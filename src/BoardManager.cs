@@ -187,10 +187,7 @@ public class BoardManager : MonoBehaviour
 						break;
 					case '2':
 						instance = door;
-						// This y uses the horizontal row count rather than the vertical one, so
-						// doors in this band sit one row above walls at the same index (8 versus 7
-						// rows in the smallest map).
-						wallInstance = Instantiate(instance, new Vector3(j - 0.5f, (listWallHorizontal.Count - (i + 0.5f)) / scale, 0), Quaternion.identity);
+						wallInstance = Instantiate(instance, new Vector3(j - 0.5f, (listWallVertical.Count - (i + 0.5f)) / scale, 0), Quaternion.identity);
 						wallInstance.transform.SetParent(board);
 						break;
 					case '3':

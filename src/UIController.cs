@@ -95,11 +95,6 @@ public class UIController : MonoBehaviour
             freeCoinSpecial.SetActive(false);
         }
 
-        if (Input.GetKeyDown(KeyCode.Escape))
-        {
-            clickPause();
-        }
-
         // Shrinks every child panel once per scene so the banner does not cover it. For example,
         // dpi 320 and height 1920 give 960 dp, which is over 720, so the banner is 180 px. 180 /
         // 1920 = 0.094, plus 5% = 0.098, so anchorMax.y is about 0.90.
@@ -218,6 +213,11 @@ public class UIController : MonoBehaviour
                 tutorialBoard.SetActive(false);
             }
         }
+
+        if (Input.GetKeyDown(KeyCode.Escape))
+        {
+            clickPause();
+        }
     }
 
     public void soundPlay()
@@ -240,6 +240,7 @@ public class UIController : MonoBehaviour
             // Going through ToString and Parse drops sub-second precision, so the stored time
             // matches what is parsed later.
             Data.SetFeedBackPlaying(System.DateTime.Parse(System.DateTime.UtcNow.ToString()).AddMinutes(Data.feedBackPlayingTime).ToString());
+            Data.SetFeedBackCurrentTime(System.DateTime.UtcNow.ToString());
         }
         else
         {
@@ -248,6 +249,7 @@ public class UIController : MonoBehaviour
                 if (System.DateTime.Parse(Data.GetFeedBackCurrentTime()).AddMinutes(Data.feedBackCurrentTime).CompareTo(System.DateTime.UtcNow) < 0 && Data.GetFeedBackAutoShow() == 0)
                 {
                     Data.SetFeedBackPlaying(System.DateTime.Parse(System.DateTime.UtcNow.ToString()).AddDays(Data.feedBackAgainTime).ToString());
+                    Data.SetFeedBackCurrentTime(System.DateTime.UtcNow.ToString());
                     bool count = true;
                     if (count)
                     {
@@ -419,7 +421,7 @@ public class UIController : MonoBehaviour
             Data.SetUnlockMap(GameManager.worldNumber, GameManager.mapNumber);
             loaddingScript.LoadLevel(1);
         }
-        else if (GameManager.mapNumber >= 15 && GameManager.worldNumber <= 15)
+        else if (GameManager.mapNumber >= 15 && GameManager.worldNumber < 15)
         {
             Data.SetCompleteMap(GameManager.worldNumber, GameManager.mapNumber);
             Data.SetCompleteWorld(GameManager.worldNumber);
