@@ -149,8 +149,8 @@ public static class Example
 		return panel;
 	}
 
-	// One line for the screen: world-map, turn, the pieces' cells (column,row), the gate, the open
-	// boards, coins and hints
+	// One line for the screen: world-map, turn, the pieces' cells (column,row), the gate, the hint
+	// arrow, the UI objects shown, coins and hints
 	public static string State()
 	{
 		string state = GameManager.worldNumber + "-" + GameManager.mapNumber + " turn " + GameManager.turn;
@@ -165,6 +165,10 @@ public static class Example
 		{
 			state += " gate " + (door.GetComponent<BoxCollider2D>().enabled ? "closed" : "open");
 		}
+		if (GameManager.hint.activeSelf)
+		{
+			state += " hint " + Cell(GameManager.hint);
+		}
 		Transform ui = GameObject.Find("UI").transform;
 		state += " | shown:";
 		for (int i = 0; i < ui.childCount; i++)
@@ -175,7 +179,6 @@ public static class Example
 			}
 		}
 		return state + " | coins " + Data.CoinCurrent() + " hints " + Data.GetHints();
-		return state;
 	}
 
 	static string Cell(GameObject piece)
