@@ -199,11 +199,6 @@ namespace UnityEngine
 			this.x = x;
 			this.y = y;
 		}
-
-		public override string ToString()
-		{
-			return "(" + x + ", " + y + ")";
-		}
 	}
 
 	public struct Vector3
@@ -244,23 +239,16 @@ namespace UnityEngine
 			float distance = (float)Math.Sqrt(d.x * d.x + d.y * d.y + d.z * d.z);
 			return distance <= maxDistanceDelta || distance == 0 ? target : current + d * (maxDistanceDelta / distance);
 		}
-
-		public override string ToString()
-		{
-			return "(" + x + ", " + y + ", " + z + ")";
-		}
 	}
 
+	// Nothing here rotates
 	public struct Quaternion
 	{
-		public float x, y, z;
-
 		public static Quaternion identity { get { return new Quaternion(); } }
 
-		// Kept as angles: nothing here rotates
 		public static Quaternion Euler(float x, float y, float z)
 		{
-			return new Quaternion { x = x, y = y, z = z };
+			return new Quaternion();
 		}
 	}
 
