@@ -444,6 +444,7 @@ public class UIController : MonoBehaviour
     /// </summary>
     public void clickUndo()
     {
+        int movesBefore = playerController.playerMovingString.Length;
         // Undo from the lose board reopens play.
         if (deadBoard.activeInHierarchy == true)
         {
@@ -675,8 +676,8 @@ public class UIController : MonoBehaviour
             }
         }
 
-        // turn never goes below 0.
-        if (GameManager.turn > 0)
+        // turn goes back only when a move was taken back above, and never below 0.
+        if (GameManager.turn > 0 && playerController.playerMovingString.Length < movesBefore)
         {
             GameManager.turn--;
         }

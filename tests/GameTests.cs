@@ -184,6 +184,14 @@ public class GameTests : IDisposable
 		Assert.False(UI.deadBoard.activeSelf);
 		Type("L");
 		Assert.Contains("turn 2 player 1,4", Example.State());
+
+		// Mid-move there is nothing to undo, and the turn stays
+		Play(16, 1, "U");
+		Engine.Press(KeyCode.UpArrow);
+		Engine.Frame();
+		UI.clickUndo();
+		Example.Settle();
+		Assert.Contains("turn 2 player 0,3", Example.State());
 	}
 
 	[Fact]
