@@ -424,21 +424,19 @@ public class Data : MonoBehaviour
 	//Bật thông báo chuyên cần
 	public static void SetNofticaionRollCallOn()
 	{
-		// This writes the same "Noftication" key as SetNofticaionOn, so the roll-call flag and the
-		// general notification flag cannot differ.
-		PlayerPrefs.SetInt("Noftication", 0);
+		PlayerPrefs.SetInt("NofticationRollCall", 0);
 	}
 
 	//Tắt thông báo chuyên cần
 	public static void SetNofticaioRollCallOff()
 	{
-		PlayerPrefs.SetInt("Noftication", 1);
+		PlayerPrefs.SetInt("NofticationRollCall", 1);
 	}
 
 	//Lấy trạng thái thông báo chuyên cần
 	public static int GetNofticationRollCall()
 	{
-		return PlayerPrefs.GetInt("Noftication");
+		return PlayerPrefs.GetInt("NofticationRollCall");
 	}
 
 	//Lưu bắt đầu lặp thông báo
