@@ -717,7 +717,7 @@ public class UIController : MonoBehaviour
         {
             if (adState.Equals("incentivized_result_complete"))
             {
-                Data.CoinIncrease(10);
+                Data.CoinIncrease(Data.bonusCoin);
                 // Each 100 coins convert to hints. For example, 95 + 10 = 105 gives 1 hint and
                 // leaves 5 coins.
                 if (Data.CoinCurrent() >= 100)
@@ -749,7 +749,7 @@ public class UIController : MonoBehaviour
         {
             if (adState.Equals("incentivized_result_complete"))
             {
-                Data.CoinIncrease(10 * 2);
+                Data.CoinIncrease(Data.bonusCoin * 2);
                 if (Data.CoinCurrent() >= 100)
                 {
                     int count = Data.CoinCurrent() / 100;
