@@ -120,8 +120,7 @@ public class UIController : MonoBehaviour
                 }
                 bannerPercentY = bannerHeight / Screen.height;
                 bannerPercentY = (bannerPercentY * 105) / 100;
-                Vector2 vector2 = new Vector2(1, 1 - bannerPercentY);
-                rectUI.anchorMax = vector2;
+                rectUI.anchorMax = new Vector2(1, 1 - bannerPercentY);
                 rectUI.offsetMin = new Vector2(0, 0);
                 rectUI.offsetMax = new Vector2(0, 0);
             }
@@ -250,11 +249,7 @@ public class UIController : MonoBehaviour
                 {
                     Data.SetFeedBackPlaying(System.DateTime.Parse(System.DateTime.UtcNow.ToString()).AddDays(Data.feedBackAgainTime).ToString());
                     Data.SetFeedBackCurrentTime(System.DateTime.UtcNow.ToString());
-                    bool count = true;
-                    if (count)
-                    {
-                        feedback.SetActive(true);
-                    }
+                    feedback.SetActive(true);
                 }
             }
         }
@@ -730,7 +725,6 @@ public class UIController : MonoBehaviour
                 // The free-coin cooldown restarts only when the reward board exists.
                 if (rewardBoard != null)
                 {
-                    string startTime = System.DateTime.UtcNow.ToString();
                     Data.SetTimeAds(System.DateTime.UtcNow.ToString());
                     rewardBoard.SetActive(true);
                 }
