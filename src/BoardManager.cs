@@ -411,13 +411,13 @@ public class BoardManager : MonoBehaviour
 					instance = wall;
 					// The -1 inside the y term puts these edge walls one unit higher than the cell
 					// centre; row 0 of a 6-row board goes to y = 7.
-					wallInstance = Instantiate(instance, new Vector3(j - 0.5f, (listCharacter.Count - (((float)i + 0.5f) - 1f)) / scale, 0), Quaternion.identity);
+					wallInstance = Instantiate(instance, new Vector3(j - 0.5f, (listCharacter.Count - ((i + 0.5f) - 1f)) / scale, 0), Quaternion.identity);
 					wallInstance.transform.SetParent(board);
 				}
 				else if (j == curRow.Length - 1)
 				{
 					instance = wall;
-					wallInstance = Instantiate(instance, new Vector3(j + 0.5f, (listCharacter.Count - (((float)i + 0.5f) - 1f)) / scale, 0), Quaternion.identity);
+					wallInstance = Instantiate(instance, new Vector3(j + 0.5f, (listCharacter.Count - ((i + 0.5f) - 1f)) / scale, 0), Quaternion.identity);
 					wallInstance.transform.SetParent(board);
 				}
 
@@ -426,7 +426,7 @@ public class BoardManager : MonoBehaviour
 					instance = wall;
 					// The top border sits one unit above row 0's wall line: with 6 rows it lands
 					// at y = 7.
-					wallInstance = Instantiate(instance, new Vector3(j, (listCharacter.Count - ((float)i - 1)) / scale, 0), Quaternion.Euler(0, 0, 90));
+					wallInstance = Instantiate(instance, new Vector3(j, (listCharacter.Count - (i - 1)) / scale, 0), Quaternion.Euler(0, 0, 90));
 					wallInstance.transform.SetParent(board);
 				}
 				else if (i == listCharacter.Count - 1)
@@ -444,11 +444,11 @@ public class BoardManager : MonoBehaviour
 		//Chuyển vị trí khung chứa map
 		if (maxX % 2 != 0)
 		{
-			ax = (float)maxX / 2f;
+			ax = maxX / 2f;
 		}
 		else
 		{
-			ax = (float)maxX / 2f;
+			ax = maxX / 2f;
 		}
 		// maxX and maxY here come from the cell band only; maxY / 2 is integer division, so a
 		// 6-row board shifts down by 4 and an 8-row board by 5.
