@@ -147,10 +147,10 @@ public class BoardManager : MonoBehaviour
 		}
 
 		//Biến dùng để tính khoảng cách
-		int a = 0;
+		int exitColumn = 0;
 		// The column and row of the last '3' (exit) read, and 1 or 2 for whether it came from the
 		// horizontal or vertical band; these are set but not read in this method.
-		int b = 0;
+		int exitRow = 0;
 		int direction = 0;
 
 		//Biến dùng để tinh toán ánh xạ
@@ -195,8 +195,8 @@ public class BoardManager : MonoBehaviour
 						wallInstance = Instantiate(instance, new Vector3(j - 0.5f, (listWallVertical.Count - (i + 0.5f)) / scale, 0), Quaternion.identity);
 						wallInstance.transform.SetParent(board);
 
-						a = j;
-						b = i;
+						exitColumn = j;
+						exitRow = i;
 						direction = 2;
 
 						break;
@@ -237,8 +237,8 @@ public class BoardManager : MonoBehaviour
 						wallInstance = Instantiate(instance, new Vector3(j, (listWallHorizontal.Count - (i + 1)) / scale, 0), Quaternion.Euler(0, 0, 90));
 						wallInstance.transform.SetParent(board);
 
-						a = j;
-						b = i;
+						exitColumn = j;
+						exitRow = i;
 						direction = 1;
 
 						break;
